@@ -24,7 +24,6 @@ namespace DependencyAnalyzer.CCCC
     [MethodImpl(MethodImplOptions.Synchronized)]
     public ModuleResult ParseFile(string filename)
     {
-      Functions.LongToShortPath(@"C:\Users\UserName\Documents\DAprojects\test4584\.cccc\FieldActionBase.xml");
       StreamReader stream = new StreamReader(filename, Encoding.UTF8);
       XmlDocument document = new XmlDocument();
       document.Load(stream);

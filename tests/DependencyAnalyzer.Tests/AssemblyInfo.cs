@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests show Windows Forms dialogs, which share one display
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

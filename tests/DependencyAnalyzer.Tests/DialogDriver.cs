@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DependencyAnalyzer.Tests
+{
+    /// <summary>
+    /// Shows a dialog modally, fills it in and clicks its buttons once it is shown, and answers the
+    /// message boxes it opens, keeping their captions
+    /// </summary>
+    public sealed class DialogDriver
+    {
+        public List<string> MessageCaptions { get; private set; }
+        private Form form;
+
+        public DialogDriver(Form form)
+        {
+            this.form = form;
+            MessageCaptions = new List<string>();
+        }
+
+        public void SetText(string controlName, string text)
+        {
+            form.Controls.Find(controlName, true)[0].Text = text;
+        }
+
+        public void Click(string buttonName)
+        {
+            ((Button)form.Controls.Find(buttonName, true)[0]).PerformClick();
+        }
+
+        /// <summary>
+        /// Shows the dialog and runs the steps on it; a dialog that is still open after them is
+        /// closed, which gives DialogResult.Cancel
+        /// </summary>
+        public DialogResult Run(Action steps)
+        {
+            Timer messageCloser = new Timer();
+            messageCloser.Interval = 50;
+            messageCloser.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                {
+                    MessageCaptions.Add(open.Text);
+                    open.Close();
+                }
+            };
+            form.Shown += (sender, e) =>
+            {
+                messageCloser.Start();
+                steps();
+                messageCloser.Stop();
+                if (form.DialogResult == DialogResult.None)
+                {
+                    form.Close();
+                }
+            };
+            return form.ShowDialog();
+        }
+    }
+}
