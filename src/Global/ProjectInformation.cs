@@ -32,7 +32,7 @@ namespace DependencyAnalyzer.Global
         {
             try
             {
-                projectPath = filePath.Substring(0, filePath.LastIndexOf('\\'));
+                projectPath = Path.GetDirectoryName(filePath);
                 #region XML
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
