@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 namespace DependencyAnalyzer.Tests
@@ -32,10 +33,11 @@ namespace DependencyAnalyzer.Tests
 
         /// <summary>
         /// Shows the dialog and runs the steps on it; a dialog that is still open after them is
-        /// closed, which gives DialogResult.Cancel
+        /// closed, which gives DialogResult.Cancel. What the steps throw is thrown again here.
         /// </summary>
         public DialogResult Run(Action steps)
         {
+            ExceptionDispatchInfo failure = null;
             Timer messageCloser = new Timer();
             messageCloser.Interval = 50;
             messageCloser.Tick += (sender, e) =>
@@ -49,14 +51,26 @@ namespace DependencyAnalyzer.Tests
             form.Shown += (sender, e) =>
             {
                 messageCloser.Start();
-                steps();
+                try
+                {
+                    steps();
+                }
+                catch (Exception exception)
+                {
+                    failure = ExceptionDispatchInfo.Capture(exception);
+                }
                 messageCloser.Stop();
                 if (form.DialogResult == DialogResult.None)
                 {
                     form.Close();
                 }
             };
-            return form.ShowDialog();
+            DialogResult result = form.ShowDialog();
+            if (failure != null)
+            {
+                failure.Throw();
+            }
+            return result;
         }
     }
 }
