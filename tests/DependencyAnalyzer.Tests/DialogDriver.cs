@@ -42,7 +42,8 @@ namespace DependencyAnalyzer.Tests
             messageCloser.Interval = 50;
             messageCloser.Tick += (sender, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                // Under Mono a form that Application.Exit closed while it loaded stays listed, disposed
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !f.IsDisposed).ToList())
                 {
                     MessageCaptions.Add(open.Text);
                     open.Close();
