@@ -37,7 +37,8 @@ namespace DependencyAnalyzer.Tests
                         message.Close();
                     }
                     SolidSxPathForm dialog = open.OfType<SolidSxPathForm>().FirstOrDefault();
-                    if (messages.Count == 0 && dialog != null && clicks < 2)
+                    // OK first, then Cancel once the refusal of the empty path has been seen
+                    if (messages.Count == 0 && dialog != null && clicks < 2 && clicks == messageCaptions.Count)
                     {
                         clicks++;
                         // Clicked from the message loop: the timer does not tick while its handler runs
