@@ -1,10 +1,32 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using DependencyAnalyzer.SolidSX;
 
 namespace DependencyAnalyzer
 {
     public static class ModuleSerializer
     {
+        /// <summary>
+        /// Lets a dependency file give only the types of a node tree
+        /// </summary>
+        private sealed class NodeTreeBinder : SerializationBinder
+        {
+            private static readonly Type[] allowed = { typeof(Node), typeof(Node.NodeType), typeof(List<Node>) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+                if (Array.IndexOf(allowed, type) == -1)
+                {
+                    throw new SerializationException(string.Format("A dependency file may not hold {0}.", typeName));
+                }
+                return type;
+            }
+        }
+
         /// <summary>
         /// Serialize an object to a specific file
         /// </summary>
@@ -12,11 +34,12 @@ namespace DependencyAnalyzer
         /// <param name="obj">The object to serialize</param>
         public static void Serialize(string filename, object obj)
         {
-            Stream stream = File.Open(filename, FileMode.Create);
-            BinaryFormatter bFormatter = new BinaryFormatter();
+            using (Stream stream = File.Open(filename, FileMode.Create))
+            {
+                BinaryFormatter bFormatter = new BinaryFormatter();
 
-            bFormatter.Serialize(stream, obj);
-            stream.Close();
+                bFormatter.Serialize(stream, obj);
+            }
         }
 
         /// <summary>
@@ -26,12 +49,14 @@ namespace DependencyAnalyzer
         /// <returns>The deserialized object</returns>
         public static object DeSerialize(string filename)
         {
-            Stream stream = File.Open(filename, FileMode.Open);
-            BinaryFormatter bFormatter = new BinaryFormatter();
+            using (Stream stream = File.Open(filename, FileMode.Open))
+            {
+                BinaryFormatter bFormatter = new BinaryFormatter();
+                bFormatter.Binder = new NodeTreeBinder();
 
-            object result = bFormatter.Deserialize(stream);
-            stream.Close();
-            return result;
+                object result = bFormatter.Deserialize(stream);
+                return result;
+            }
         }
     }
 }

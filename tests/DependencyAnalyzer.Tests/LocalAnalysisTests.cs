@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DependencyAnalyzer.CCCC;
 using DependencyAnalyzer.Global;
 using DependencyAnalyzer.SolidSX;
@@ -72,13 +73,7 @@ namespace DependencyAnalyzer.Tests
         {
             using (TestFolder folder = new TestFolder())
             {
-                folder.WriteShapes("code");
-                ProjectInformation project = new ProjectInformation();
-                project.projectName = "Shapes";
-                project.projectPath = Path.Combine(folder.Path, "Shapes");
-                project.local = true;
-                project.localFolder = Path.Combine(folder.Path, "code");
-                Assert.True(project.SaveProjectFile());
+                ProjectInformation project = folder.WriteLocalShapesProject();
 
                 List<string> messages = new List<string>();
                 Node tree = Analyse(project, project.localFolder, "Local", messages);
@@ -100,6 +95,17 @@ namespace DependencyAnalyzer.Tests
                     "1:root(2:Shapes(3:Internal(5:shapes(6:circle.h(7:Circle()),11:shape.h(12:Shape())),8:geo(9:point.h(10:Point()))),4:External()))",
                     Describe(tree));
                 Assert.Equal(11, Query(db, "SELECT nid, parentnid FROM hierarchy").Count);
+            }
+        }
+
+        [Fact]
+        public void ADependencyFileHoldingAnythingButANodeTreeIsRefused()
+        {
+            using (TestFolder folder = new TestFolder())
+            {
+                string bin = Path.Combine(folder.Path, "Local.bin");
+                ModuleSerializer.Serialize(bin, new List<string> { "Shapes" });
+                Assert.Throws<SerializationException>(() => ModuleSerializer.DeSerialize(bin));
             }
         }
     }

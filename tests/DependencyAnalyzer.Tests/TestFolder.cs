@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DependencyAnalyzer.Global;
 
 namespace DependencyAnalyzer.Tests
 {
@@ -35,6 +36,21 @@ namespace DependencyAnalyzer.Tests
             Write(folder + "/shapes/shape.cpp", "#include \"shape.h\"\nint Shape::area() { return 0; }\n");
             Write(folder + "/shapes/circle.h", "#include \"shape.h\"\nclass Circle : public Shape {\npublic:\n  Point centre;\n  int r;\n  int area();\n  int diameter();\n};\n");
             Write(folder + "/shapes/circle.cpp", "#include \"circle.h\"\nint Circle::area() { return 3 * r * r; }\nint Circle::diameter() { return 2 * r; }\n");
+        }
+
+        /// <summary>
+        /// The shapes in the folder code, and the saved local project Shapes made of them
+        /// </summary>
+        public ProjectInformation WriteLocalShapesProject()
+        {
+            WriteShapes("code");
+            ProjectInformation project = new ProjectInformation();
+            project.projectName = "Shapes";
+            project.projectPath = System.IO.Path.Combine(Path, "Shapes");
+            project.local = true;
+            project.localFolder = System.IO.Path.Combine(Path, "code");
+            project.SaveProjectFile();
+            return project;
         }
 
         public void Dispose()
