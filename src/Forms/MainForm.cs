@@ -165,13 +165,16 @@ namespace DependencyAnalyzer.Forms
                 }
                 else
                 {
-                    // Load the revisions
-                    this.listRevisions.Items.Clear();
+                    // Load the revisions that are not listed yet, so checked revisions stay checked
+                    // along with the datasets their tabs show
                     foreach (string revision in project.revisions)
                     {
                         // The list sorts descending by text, not by number. For example, "9" is
                         // listed above "10".
-                        this.listRevisions.Items.Add(revision);
+                        if (!this.listRevisions.Items.ContainsKey(revision))
+                        {
+                            this.listRevisions.Items.Add(revision, revision, -1);
+                        }
                     }
                     // Enable manipulation of revisions
                     this.btnAdd.Enabled = true;
@@ -238,8 +241,8 @@ namespace DependencyAnalyzer.Forms
         /// </summary>
         private void fromLocalRepositoryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The project is created first so CreateProjectForm can fill it in. Cancelling the
-            // folder dialog clears it again.
+            // The project is created first so CreateProjectForm can fill it in. Cancelling either
+            // dialog clears it again.
             this.project = new ProjectInformation();
 
             // Get the project information of the new project
@@ -272,6 +275,10 @@ namespace DependencyAnalyzer.Forms
                 {
                     this.project = null;
                 }
+            }
+            else
+            {
+                this.project = null;
             }
         }
 
@@ -326,6 +333,10 @@ namespace DependencyAnalyzer.Forms
                 {
                     this.project = null;
                 }
+            }
+            else
+            {
+                this.project = null;
             }
         }
 
@@ -495,40 +506,42 @@ namespace DependencyAnalyzer.Forms
         /// <param name="data">This argument contains the current selected revision if an SVN repository URI is defined</param>
         private void ExtractDependencies(object data = null)
         {
+            // Kept for the whole run, since closing the project meanwhile clears the field
+            ProjectInformation project = this.project;
             string sourcePath;
             string revision = "";
 
-            if (this.project.local)
+            if (project.local)
             {
-                sourcePath = this.project.localFolder;
+                sourcePath = project.localFolder;
             }
             else
             {
-                sourcePath = this.project.projectPath + "\\source";
+                sourcePath = project.projectPath + "\\source";
                 // For SVN projects data must be the revision string. Every revision is checked out
                 // into the same source folder.
                 revision = (string)data;
             }
 
             // First remove any .cccc folder that may occur from previous analysis
-            if (Directory.Exists(this.project.projectPath + "\\.cccc"))
+            if (Directory.Exists(project.projectPath + "\\.cccc"))
             {
                 // Output from an earlier run is removed recursively so the *.xml scan below only
                 // finds files written by this run.
-                Directory.Delete(this.project.projectPath + "\\.cccc", true);
+                Directory.Delete(project.projectPath + "\\.cccc", true);
             }
 
             // Find all the *.cpp, *.cc, *.c, *.h files
             string[] files = ReadDirectory.readDir(sourcePath, "*.cpp;*.cc;*.c;*.h");
             // Init the CCCC tool
-            Interface analyzerInterface = new Interface(this.project.projectPath, files);
+            Interface analyzerInterface = new Interface(project.projectPath, files);
             // Set the events
             analyzerInterface.ProgressUpdated += ProgressUpdated;
             // Run CCCC
             analyzerInterface.CalculateDependencies();
 
             // Find all the created cccc xml documents
-            files = ReadDirectory.readDir(this.project.projectPath + "\\.cccc", "*.xml");
+            files = ReadDirectory.readDir(project.projectPath + "\\.cccc", "*.xml");
             // Init the XML parser
             Parser xmlParser = new Parser();
             // Set the events
@@ -543,15 +556,15 @@ namespace DependencyAnalyzer.Forms
             // previous result. SVN projects name all three after the revision, and btnRemove
             // deletes the .xml and .bin by that same name. The .sql and .db paths are relative to
             // projectPath.
-            if (this.project.local)
+            if (project.local)
             {
                 // Serialize the parsed data to binary
-                ModuleSerializer.Serialize(this.project.projectPath + "\\dependencies\\Local.bin", new SQLiteDataset(this.modules, "dependencies\\Local.sql", "dependencies\\Local.db", this.project.projectPath).Generate());
+                ModuleSerializer.Serialize(project.projectPath + "\\dependencies\\Local.bin", new SQLiteDataset(this.modules, "dependencies\\Local.sql", "dependencies\\Local.db", project.projectPath).Generate());
             }
             else
             {
                 // Serialize the parsed data to binary
-                ModuleSerializer.Serialize(this.project.projectPath + "\\dependencies\\" + revision + ".bin", new SQLiteDataset(this.modules, "dependencies\\" + revision + ".sql", "dependencies\\" + revision + ".db", this.project.projectPath).Generate());
+                ModuleSerializer.Serialize(project.projectPath + "\\dependencies\\" + revision + ".bin", new SQLiteDataset(this.modules, "dependencies\\" + revision + ".sql", "dependencies\\" + revision + ".db", project.projectPath).Generate());
             }
 
             // Update the progress bar
@@ -806,6 +819,9 @@ namespace DependencyAnalyzer.Forms
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (this.mainFormMouseClickDetector != null))
+            {
                 this.mainFormMouseClickDetector.UnHook();
             }
             base.Dispose(disposing);
