@@ -80,7 +80,7 @@ namespace DependencyAnalyzer.SolidSX
         {
             this.Visible = true;
             root = (Node)ModuleSerializer.DeSerialize(string.Format("{0}\\dependencies\\{1}.bin", filePath, fileName));
-            this.filePath = string.Format("{0}\\dependencies\\{1}.db", filePath, fileName).Replace("\\", "\\\\");
+            this.filePath = string.Format("{0}\\dependencies\\{1}.db", filePath, fileName).Replace("\\", "\\\\").Replace("'", "\\'");
             SendMessage(string.Format("ensureOpen('{0}')", this.filePath));
             SendMessage("openView('heb','HEB')");
             SendMessage("setNodeColorMap('Rainbow')");
@@ -121,7 +121,7 @@ namespace DependencyAnalyzer.SolidSX
         {
             if (DatasetOpened)
             {
-                SendMessage(string.Format("makeScreenshot('{0}\\\\{1}.bmp', {2})", Environment.GetFolderPath(Environment.SpecialFolder.Desktop).Replace("\\", "\\\\"), DateTime.Now.ToString().Replace(':', '.'), large.ToString()));
+                SendMessage(string.Format("makeScreenshot('{0}\\\\{1}.bmp', {2})", Environment.GetFolderPath(Environment.SpecialFolder.Desktop).Replace("\\", "\\\\"), DateTime.Now.ToString().Replace(':', '.').Replace('/', '-'), large.ToString()));
                 MessageBox.Show("A BMP file with the screenshot of the graph is placed on the desktop.", "BMP file on desktop", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
