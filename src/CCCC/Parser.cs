@@ -24,9 +24,11 @@ namespace DependencyAnalyzer.CCCC
     [MethodImpl(MethodImplOptions.Synchronized)]
     public ModuleResult ParseFile(string filename)
     {
-      StreamReader stream = new StreamReader(filename, Encoding.UTF8);
       XmlDocument document = new XmlDocument();
-      document.Load(stream);
+      using (StreamReader stream = new StreamReader(filename, Encoding.UTF8))
+      {
+        document.Load(stream);
+      }
       // Reads by fixed child positions. A report laid out differently reads the wrong node or
       // throws.
       string sourceFile = document.ChildNodes[2].ChildNodes[1].InnerText; // Source File
@@ -35,7 +37,6 @@ namespace DependencyAnalyzer.CCCC
       node = document.ChildNodes[2].ChildNodes[2].ChildNodes[0]; // 2 for relations
       string name = node.ChildNodes[0].InnerText;
       List<Reference> relations = ReadRelationShips(node.ChildNodes[1]);
-      stream.Close();
       return new ModuleResult(sourceFile, name, relations, methods);
     }
 

@@ -40,6 +40,7 @@ namespace DependencyAnalyzer.Global
                 XmlNode Pname = doc.SelectSingleNode("/Project/Projectname");
                 XmlNode NLocal = doc.SelectSingleNode("/Project/Local");
                 projectName = Pname.InnerText;
+                createDate = doc.SelectSingleNode("/Project/CreateDate").InnerText;
                 local = NLocal.Attributes.GetNamedItem("active").InnerText.Equals("True");
                 if (local == true)
                 {
@@ -65,12 +66,13 @@ namespace DependencyAnalyzer.Global
 
         public bool SaveProjectFile()
         {
+            XmlTextWriter writer = null;
             try
             {
                 Directory.CreateDirectory(projectPath);
                 Directory.CreateDirectory(string.Format("{0}\\source", projectPath));
                 Directory.CreateDirectory(string.Format("{0}\\dependencies", projectPath));
-                XmlTextWriter writer = new XmlTextWriter(string.Format("{0}\\{1}.dap", projectPath, projectName), null);
+                writer = new XmlTextWriter(string.Format("{0}\\{1}.dap", projectPath, projectName), null);
                 #region XML
                 writer.WriteStartDocument();
                 writer.WriteComment("DependencyAnalyzer project file");
@@ -116,6 +118,10 @@ namespace DependencyAnalyzer.Global
             }
             catch (Exception)
             {
+                if (writer != null)
+                {
+                    writer.Close();
+                }
                 return false;
             }
         }
