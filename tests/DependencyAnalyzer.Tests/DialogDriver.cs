@@ -32,6 +32,19 @@ namespace DependencyAnalyzer.Tests
         }
 
         /// <summary>
+        /// Closes every open form but the given one, keeping their captions
+        /// </summary>
+        public static void CloseOthers(Form form, List<string> captions)
+        {
+            // Under Mono a form that Application.Exit closed while it loaded stays listed, disposed
+            foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !f.IsDisposed).ToList())
+            {
+                captions.Add(open.Text);
+                open.Close();
+            }
+        }
+
+        /// <summary>
         /// Shows the dialog and runs the steps on it; a dialog that is still open after them is
         /// closed, which gives DialogResult.Cancel. What the steps throw is thrown again here.
         /// </summary>
@@ -40,15 +53,7 @@ namespace DependencyAnalyzer.Tests
             ExceptionDispatchInfo failure = null;
             Timer messageCloser = new Timer();
             messageCloser.Interval = 50;
-            messageCloser.Tick += (sender, e) =>
-            {
-                // Under Mono a form that Application.Exit closed while it loaded stays listed, disposed
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !f.IsDisposed).ToList())
-                {
-                    MessageCaptions.Add(open.Text);
-                    open.Close();
-                }
-            };
+            messageCloser.Tick += (sender, e) => CloseOthers(form, MessageCaptions);
             form.Shown += (sender, e) =>
             {
                 messageCloser.Start();

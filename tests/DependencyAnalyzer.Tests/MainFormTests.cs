@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -46,13 +46,7 @@ namespace DependencyAnalyzer.Tests
                 MainForm main = new MainForm();
                 System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
                 answerer.Interval = 50;
-                answerer.Tick += (sender, e) =>
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != main && !f.IsDisposed).ToList())
-                    {
-                        open.Close();
-                    }
-                };
+                answerer.Tick += (sender, e) => DialogDriver.CloseOthers(main, new List<string>());
                 answerer.Start();
                 // New > From local folder, cancelled at the project's name
                 Field<ToolStripMenuItem>(main, "fromLocalRepositoryToolStripMenuItem").PerformClick();
