@@ -36,14 +36,14 @@ namespace DependencyAnalyzer.CCCC
       List<Method> methods = ReadMethods(node);
       node = document.ChildNodes[2].ChildNodes[2].ChildNodes[0]; // 2 for relations
       string name = node.ChildNodes[0].InnerText;
-      List<Reference> relations = ReadRelationShips(node.ChildNodes[1]);
+      List<Reference> relations = ReadRelationships(node.ChildNodes[1]);
       return new ModuleResult(sourceFile, name, relations, methods);
     }
 
     public void ParseFiles(string[] filenames)
     {
       int percentage;
-      int temp = 0;
+      int previousPercentage = 0;
       int counter = 0;
       if (ProgressUpdated != null) ProgressUpdated("Processing reports...", 0);
       Modules = new List<Module>(filenames.Length); // Initialize modulelist with an estimate of capacty
@@ -67,10 +67,10 @@ namespace DependencyAnalyzer.CCCC
           // Integer truncation, e.g. 3 of 8 files gives 37.
           percentage = (int)((double)counter / filenames.Length * 100);
           // Fires only when the whole percent changes.
-          if (ProgressUpdated != null && temp != percentage)
+          if (ProgressUpdated != null && previousPercentage != percentage)
           {
             ProgressUpdated(null, percentage);
-            temp = percentage;
+            previousPercentage = percentage;
           }
         }
       }
@@ -90,12 +90,12 @@ namespace DependencyAnalyzer.CCCC
 
     private void SetClientsAndSuppliers(ModuleResult moduleResult, Reference reference)
     {
-      Module supplier = FindOrCreateModule(reference.Name, reference.SourceFile);
-      Module client = FindOrCreateModule(moduleResult.Name, moduleResult.SourceFile);
-      reference.Client = supplier;
-      reference.Supplier = client;
-      client.Clients.Add(reference);
-      supplier.Suppliers.Add(reference);
+      Module client = FindOrCreateModule(reference.Name, reference.SourceFile);
+      Module supplier = FindOrCreateModule(moduleResult.Name, moduleResult.SourceFile);
+      reference.Client = client;
+      reference.Supplier = supplier;
+      supplier.Clients.Add(reference);
+      client.Suppliers.Add(reference);
     }
 
     private Module FindOrCreateModule(string modulename, string sourcefile)
@@ -111,7 +111,7 @@ namespace DependencyAnalyzer.CCCC
       return module;
     }
 
-    private List<Reference> ReadRelationShips(XmlNode node)
+    private List<Reference> ReadRelationships(XmlNode node)
     {
       List<Reference> result = new List<Reference>();
       currentNode = 0;
