@@ -6,7 +6,7 @@ namespace DependencyAnalyzer.CCCC
 {
     public class Interface
     {
-        private const string LANG = " --lang=\"c++\" --report_mask=PS -";
+        private const string ARGUMENTS = " --lang=\"c++\" --report_mask=PS -";
         Process process = new Process();
 
         private int currentFile;
@@ -61,7 +61,7 @@ namespace DependencyAnalyzer.CCCC
             // Create new process for cccc.exe
             process.StartInfo.FileName = string.Format("{0}\\{1}", Application.StartupPath, "cccc.exe");
             process.StartInfo.WorkingDirectory = projectPath;
-            process.StartInfo.Arguments = LANG;
+            process.StartInfo.Arguments = ARGUMENTS;
             process.StartInfo.RedirectStandardInput = true;
             process.StartInfo.RedirectStandardError = true;
             process.StartInfo.UseShellExecute = false;
@@ -124,7 +124,7 @@ namespace DependencyAnalyzer.CCCC
                 currentFile++;
 
                 // Calculate the percentage of completion
-                int percentage = (int)(((double)currentFile / (double)files.Length) * 100);
+                int percentage = (int)(((double)currentFile / files.Length) * 100);
 
                 if (previous_percentage != percentage)
                 {
@@ -136,11 +136,11 @@ namespace DependencyAnalyzer.CCCC
 
         private void InformReportsProgress(string data)
         {
-            int equal_pos = data.IndexOf('%');
-            if (equal_pos != -1) // if we found a percent sign
+            int percent_pos = data.IndexOf('%');
+            if (percent_pos != -1) // if we found a percent sign
             {
                 // Get the string before the percent sign, which is the current value
-                string currentString = data.Substring(0, equal_pos);
+                string currentString = data.Substring(0, percent_pos);
 
                 // Parse the string to an int
                 int percentage = Int32.Parse(currentString);
