@@ -248,10 +248,8 @@ namespace DependencyAnalyzer.SolidSX
         {
             if (m.Msg == WM_COPYDATA)
             {
-                COPYDATASTRUCT mystr = new COPYDATASTRUCT();
-                mystr = (COPYDATASTRUCT)m.GetLParam(mystr.GetType());
-                string s = mystr.lpData.Substring(0, mystr.cbData);
-                ProcessMessage(s);
+                COPYDATASTRUCT copyData = (COPYDATASTRUCT)m.GetLParam(typeof(COPYDATASTRUCT));
+                ProcessMessage(copyData.lpData.Substring(0, copyData.cbData));
             }
             base.WndProc(ref m);
         }
@@ -266,14 +264,14 @@ namespace DependencyAnalyzer.SolidSX
                     solidSXhandle = (IntPtr)Convert.ToInt32(parameters);
                     break;
                 case "OnNodeSelectionChanged":
-                    string temp = parameters.Substring(parameters.IndexOf('[') + 1, parameters.IndexOf(']') - parameters.IndexOf('[') - 1);
-                    if (temp.Length > 0)
+                    string selectedNode = parameters.Substring(parameters.IndexOf('[') + 1, parameters.IndexOf(']') - parameters.IndexOf('[') - 1);
+                    if (selectedNode.Length > 0)
                     {
-                        this.NodeSelectionChanged(long.Parse(temp), this);
+                        this.NodeSelectionChanged(long.Parse(selectedNode), this);
                     }
                     break;
                 case "OnEdgeSelectionChanged":
-                    string temp2 = parameters.Substring(parameters.IndexOf('[') + 1, parameters.IndexOf(']') - parameters.IndexOf('[') - 1);
+                    string selectedEdges = parameters.Substring(parameters.IndexOf('[') + 1, parameters.IndexOf(']') - parameters.IndexOf('[') - 1);
                     break;
                 default:
                     break;
@@ -282,12 +280,12 @@ namespace DependencyAnalyzer.SolidSX
 
         private void SendMessage(string msg)
         {
-            byte[] sarr = System.Text.Encoding.Default.GetBytes(msg);
-            COPYDATASTRUCT mystr = new COPYDATASTRUCT();
-            mystr.dwData = (IntPtr)100;
-            mystr.lpData = msg;
-            mystr.cbData = sarr.Length;
-            SendMessage(solidSXhandle, WM_COPYDATA, 0, ref mystr);
+            byte[] bytes = System.Text.Encoding.Default.GetBytes(msg);
+            COPYDATASTRUCT copyData = new COPYDATASTRUCT();
+            copyData.dwData = (IntPtr)100;
+            copyData.lpData = msg;
+            copyData.cbData = bytes.Length;
+            SendMessage(solidSXhandle, WM_COPYDATA, 0, ref copyData);
         }
     }
 }
