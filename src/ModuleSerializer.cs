@@ -54,8 +54,7 @@ namespace DependencyAnalyzer
                 BinaryFormatter bFormatter = new BinaryFormatter();
                 bFormatter.Binder = new NodeTreeBinder();
 
-                object result = bFormatter.Deserialize(stream);
-                return result;
+                return bFormatter.Deserialize(stream);
             }
         }
     }

@@ -118,13 +118,11 @@ namespace DependencyAnalyzer.CCCC
       while (currentNode < node.ChildNodes.Count)
       {
         // We are looking for <name> tags AFTER which all the reference info for a particular relationship follow
-        List<Reference> references = null;
         // No increment after a name, since ReadRelationship leaves currentNode on the next node to
         // examine.
         if (node.ChildNodes[currentNode].Name.Equals("name"))
         {
-          references = ReadRelationship(node);
-          result.AddRange(references);
+          result.AddRange(ReadRelationship(node));
         }
         else
         {
@@ -136,8 +134,7 @@ namespace DependencyAnalyzer.CCCC
 
     private List<Reference> ReadRelationship(XmlNode node)
     {
-      XmlNodeList children = node.ChildNodes;
-      string name = children[currentNode++].InnerText;
+      string name = node.ChildNodes[currentNode++].InnerText;
       currentNode++; // We always have to skip two elements
       currentNode++;
       List<Reference> references = new List<Reference>();
@@ -146,8 +143,7 @@ namespace DependencyAnalyzer.CCCC
       // is not an extent.
       while (node != null && node.Name.Equals("extent"))
       {
-        Reference reference = ReadReference(node, name);
-        references.Add(reference);
+        references.Add(ReadReference(node, name));
         node = node.ParentNode.ChildNodes[++currentNode];
       }
       return references;
@@ -159,8 +155,7 @@ namespace DependencyAnalyzer.CCCC
       string sourcefile = node.ChildNodes[1].Attributes.GetNamedItem("file").Value;
       // Throws if the line attribute is not an integer.
       int line = int.Parse(node.ChildNodes[1].Attributes.GetNamedItem("line").Value);
-      Reference reference = new Reference(name, type, sourcefile, line);
-      return reference;
+      return new Reference(name, type, sourcefile, line);
     }
 
     private List<Method> ReadMethods(XmlNode node)
@@ -168,8 +163,7 @@ namespace DependencyAnalyzer.CCCC
       List<Method> methods = new List<Method>();
       foreach (XmlNode child in node.ChildNodes)
       {
-        Method method = new Method(child.ChildNodes[0].InnerText);
-        methods.Add(method);
+        methods.Add(new Method(child.ChildNodes[0].InnerText));
       }
       return methods;
     }
