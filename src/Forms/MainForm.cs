@@ -196,7 +196,7 @@ namespace DependencyAnalyzer.Forms
             if (this.project != null)
             {
                 // Reset buttons
-                this.Text = string.Format("{0}", "Dependency Analyzer");
+                this.Text = "Dependency Analyzer";
                 this.btnAdd.Enabled = false;
                 this.btnRemove.Enabled = false;
 

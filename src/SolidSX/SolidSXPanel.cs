@@ -143,7 +143,7 @@ namespace DependencyAnalyzer.SolidSX
             {
                 if (nodeId <= 4)
                 {
-                    receiver.SendMessage(string.Format("expandByNid({0})", nodeId.ToString()));
+                    receiver.SendMessage(string.Format("expandByNid({0})", nodeId));
                 }
                 else
                 {
